@@ -41,7 +41,7 @@ namespace BarChart
 
             int record_count = 0;
 
-            string URI = "http://datasrv.velroria.com/isv/data.htx";
+            string URI = (Environment.GetEnvironmentVariable("PELLELIX_DATA_SERVER") ?? "http://datasrv.velroria.com") + "/isv/data.htx";
             URI += "?username=" + sUsername;
             URI += "&password=" + sPassword;
             URI += "&symbol=" + sSymbol;

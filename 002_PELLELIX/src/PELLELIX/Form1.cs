@@ -755,6 +755,10 @@ namespace PELLELIX
                 lock (queue.SyncRoot)
                 {
                     queue.Enqueue(_symbol);
+                    lock (log.SyncRoot)
+                    {
+                        log.Enqueue(_symbol.sSymbol + ":" + _symbol.sLast);
+                    }
                 }
             }
             catch (Exception ex)
