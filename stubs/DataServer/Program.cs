@@ -53,16 +53,16 @@ namespace DataServer
             listener.Start();
             Thread thread = new Thread(() =>
             {
-                try
+                while (listener.IsListening)
                 {
-                    while (listener.IsListening)
+                    try
                     {
                         Answer(listener.GetContext(), tradesFile);
                     }
-                }
-                catch (Exception)
-                {
-                    // The listener was stopped.
+                    catch (Exception)
+                    {
+                        // The listener was stopped, or the asker went away.
+                    }
                 }
             });
             thread.IsBackground = true;
