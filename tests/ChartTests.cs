@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using BarChart;
 using Xunit;
 
@@ -21,7 +22,8 @@ namespace PELLELIX.Tests
             "IBM,2026-01-06 10:00:00,101.00,400\n" +
             "IBM,2026-01-06 10:05:00,102.50,100\n" +
             "IBM,2026-01-13 09:45:00,103.25,500\n" +
-            "IBM,2026-02-02 09:30:00,104.00,600\n";
+            "IBM,2026-02-02 09:30:00,104.00,600\n" +
+            "IBM,2026-07-06 09:30:00,110.00,700\n";
 
         private readonly string _trades = Path.GetTempFileName();
         private readonly HttpListener _server;
@@ -45,6 +47,26 @@ namespace PELLELIX.Tests
             File.WriteAllText(file, trades);
             int port = FreePort();
             HttpListener server = DataServer.Program.Start(port, file);
+            Point("http://127.0.0.1:" + port);
+            return server;
+        }
+
+        /// <summary>
+        /// Answers the one request with the body, for lines that the stand-in doesn't write.
+        /// </summary>
+        private static HttpListener Answer(string body)
+        {
+            int port = FreePort();
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            server.BeginGetContext(result =>
+            {
+                HttpListenerResponse response = server.EndGetContext(result).Response;
+                byte[] bytes = Encoding.ASCII.GetBytes(body);
+                response.OutputStream.Write(bytes, 0, bytes.Length);
+                response.Close();
+            }, null);
             Point("http://127.0.0.1:" + port);
             return server;
         }
@@ -85,7 +107,7 @@ namespace PELLELIX.Tests
         }
 
         [Fact]
-        public void DailyWeeklyAndMonthlyBarsComeFromTheTradesAtSixInTheMorningUtc()
+        public void DailyWeeklyAndMonthlyBarsComeFromTheTradesAtMidnightCentralTime()
         {
             Assert.Equal("R=QQIBM,D\r\n" +
                 "r=" + Utc(new DateTime(2026, 1, 5, 6, 0, 0)) + ",100.25,100.75,99.50,99.50,600\r\n" +
@@ -103,6 +125,28 @@ namespace PELLELIX.Tests
                 "r=" + Utc(new DateTime(2026, 1, 1, 6, 0, 0)) + ",100.25,103.25,99.50,103.25,1600\r\n" +
                 "r=" + Utc(new DateTime(2026, 2, 1, 6, 0, 0)) + ",104.00,104.00,104.00,104.00,600\r\n" +
                 "z=\r\n", Chart("M", new DateTime(2026, 1, 1), new DateTime(2026, 2, 28)));
+
+            // Central daylight time, on a machine in any zone.
+            Assert.Equal("R=QQIBM,D\r\n" +
+                "r=" + Utc(new DateTime(2026, 7, 6, 5, 0, 0)) + ",110.00,110.00,110.00,110.00,700\r\n" +
+                "z=\r\n", Chart("D", new DateTime(2026, 7, 6), new DateTime(2026, 7, 6)));
+        }
+
+        [Fact]
+        public void HistoryLineWithABadDateIsSkippedNotTheLinesAfterIt()
+        {
+            HttpListener server = Answer("IBM,01/05/2026,1,2,0.5,1.5,10\r\nIBM,00/00/0000,0,0,0,0,0\r\nIBM,01/06/2026,2,3,1,2,20\r\n");
+            try
+            {
+                Assert.Equal("R=QQIBM,D\r\n" +
+                    "r=" + Utc(new DateTime(2026, 1, 5, 6, 0, 0)) + ",1,2,0.5,1.5,10\r\n" +
+                    "r=" + Utc(new DateTime(2026, 1, 6, 6, 0, 0)) + ",2,3,1,2,20\r\n" +
+                    "z=\r\n", Chart("D", new DateTime(2026, 1, 5), new DateTime(2026, 1, 6)));
+            }
+            finally
+            {
+                server.Stop();
+            }
         }
 
         [Fact]
@@ -124,14 +168,31 @@ namespace PELLELIX.Tests
                 "z=\r\n", Chart("T", start, stop));
         }
 
+        [Fact]
+        public void TicksPast2000ComeInChunksEachEndedByItsMarker()
+        {
+            StringBuilder trades = new StringBuilder();
+            for (int i = 0; i <= 2000; i++)
+            {
+                trades.AppendFormat("IBM,2026-01-07 10:{0:00}:{1:00},100.00,1\n", i / 60, i % 60);
+            }
+            File.WriteAllText(_trades, trades.ToString());
+
+            string[] lines = Chart("T", new DateTime(2026, 1, 7), new DateTime(2026, 1, 8)).Split(new[] { "\r\n" }, StringSplitOptions.None);
+
+            Assert.Equal(2005, lines.Length);
+            Assert.Equal("Z=", lines[2001]);
+            Assert.Equal("z=", lines[2003]);
+        }
+
         [Theory]
         [InlineData("D")]
         [InlineData("T")]
-        public void ServerThatDoesNotAnswerQueuesNothing(string interval)
+        public void ServerThatDoesNotAnswerEndsTheChartWithNoBars(string interval)
         {
             Point("http://127.0.0.1:" + FreePort());
 
-            Assert.Equal("", Chart(interval, new DateTime(2026, 1, 5), new DateTime(2026, 1, 6)));
+            Assert.Equal("R=QQIBM," + interval + "\r\nz=\r\n", Chart(interval, new DateTime(2026, 1, 5), new DateTime(2026, 1, 6)));
         }
     }
 }

@@ -147,6 +147,21 @@ namespace PELLELIX.Tests
         }
 
         [Fact]
+        public void TickThatThrowsLeavesTheQueuesRunning()
+        {
+            // Connect with too few fields throws out of the tick, run here as the timer runs it.
+            On(() =>
+            {
+                Field<System.Collections.Queue>("instructions").Enqueue("C,0,demo");
+                return Assert.Throws<TargetInvocationException>(() =>
+                    typeof(Form1).GetMethod("OnQTimer", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_form, new object[] { null, EventArgs.Empty }));
+            });
+
+            Run("L,QQIBM");
+            Assert.Equal(new[] { "QQIBM" }, Listed());
+        }
+
+        [Fact]
         public void ExitWithAutoExitClosesWithoutThePrompt()
         {
             Send("E,");

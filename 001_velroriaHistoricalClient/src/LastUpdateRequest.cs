@@ -13,6 +13,11 @@ namespace velroria.Historical.Client
     public class LastUpdateRequest : velroria.Historical.Client.Request
     {
         /// <summary>
+        /// The text after the last newline of the chunks so far: the start of a line that a later chunk ends.
+        /// </summary>
+        private string _partialLine = string.Empty;
+
+        /// <summary>
         /// Get comma separated response from server
         /// </summary>
         /// <param name="url">Url for the webservice</param>
@@ -41,7 +46,7 @@ namespace velroria.Historical.Client
                     if (!string.IsNullOrEmpty(s) && s.Trim().Length > 0)
                     {
                         // Check for error messages
-                        if ( isBegin && s.Substring(0, 10).ToLower().Contains("error"))
+                        if ( isBegin && s.Substring(0, Math.Min(10, s.Length)).ToLower().Contains("error"))
                         {
                             // Trace error message if enabled
                             if ( Connection.TraceErrors )
@@ -186,7 +191,7 @@ namespace velroria.Historical.Client
             if (string.IsNullOrEmpty(server))
             {
                 // Default endpoint used when no server is given.
-                server = "http://ds01.marketdata.example/historical/querylastupdate.ashx";
+                server = "https://ds01.marketdata.example/historical/querylastupdate.ashx";
             }
 
             // Resest fields from unrelated requests
@@ -210,7 +215,7 @@ namespace velroria.Historical.Client
             try
             {
                 // Create last update query string
-                string queryString = ValidateParameters("http://ds01.marketdata.example/historical/querylastupdate.ashx");
+                string queryString = ValidateParameters("https://ds01.marketdata.example/historical/querylastupdate.ashx");
 
                 // Execute last update query
                 if (Connection.TraceInfo)
@@ -238,47 +243,52 @@ namespace velroria.Historical.Client
 
                 #endregion
 
-                #region Redirect to Appropriate Methods
-
-                // Redirect to the appropriate function
-                switch (_downloadFormat)
-                {
-                    case DownloadFormat.Csv:
-                        {
-                            records = GetCsvResponse(queryString);
-                            break;
-                        }
-                    case DownloadFormat.Xml:
-                        {
-                            records = GetXmlResponse(queryString);
-                            break;
-                        }
-
-                    default:
-                        {
-                            // A format other than Csv or Xml gives null rather than an exception.
-                            records = null;
-                            break;
-                        }
-                }
-
-                #endregion
-
-                #region Restore Default Culture
-
-                // Put back default culture culture info
                 try
                 {
-                    // The culture is not restored if the download or parsing throws first, because
-                    // this is not in a finally block, so the thread keeps en-US in that case.
-                    Thread.CurrentThread.CurrentCulture = defaultCultureInfo;
-                }
-                catch (Exception e)
-                {
-                    throw new Exception("Error restoring culture info to '" + defaultCultureInfo.Name + "' in current thread", e);
-                }
+                    #region Redirect to Appropriate Methods
 
-                #endregion
+                    // Redirect to the appropriate function
+                    switch (_downloadFormat)
+                    {
+                        case DownloadFormat.Csv:
+                            {
+                                records = GetCsvResponse(queryString);
+                                break;
+                            }
+                        case DownloadFormat.Xml:
+                            {
+                                records = GetXmlResponse(queryString);
+                                break;
+                            }
+
+                        default:
+                            {
+                                // A format other than Csv or Xml gives null rather than an exception.
+                                records = null;
+                                break;
+                            }
+                    }
+
+                    #endregion
+                }
+                finally
+                {
+                    #region Restore Default Culture
+
+                    // Put back default culture culture info
+                    try
+                    {
+                        // In a finally block, so the culture is restored even when the download or
+                        // parsing throws.
+                        Thread.CurrentThread.CurrentCulture = defaultCultureInfo;
+                    }
+                    catch (Exception e)
+                    {
+                        throw new Exception("Error restoring culture info to '" + defaultCultureInfo.Name + "' in current thread", e);
+                    }
+
+                    #endregion
+                }
             }
             catch (Exception e)
             {
@@ -301,12 +311,20 @@ namespace velroria.Historical.Client
             // Process buffer
             if (buf != null)
             {
+                // A canceled request sends no more records
+                if (Status == RequestStatus.Canceled) return;
+
                 // isBegin is reset for every chunk, so the first line of each chunk, not only the
                 // first line of the response, is checked for an error message.
                 bool adjustTimestamps = AdjustTimestamps, isBegin = true;
 
-                // Create string from buffer
-                string history = System.Text.Encoding.ASCII.GetString(buf, 0, size);
+                // Create string from buffer, after the line that the last chunk began
+                string history = _partialLine + System.Text.Encoding.ASCII.GetString(buf, 0, size);
+
+                // A line is parsed once its newline has come; the text after the last one waits for the next chunk
+                int end = history.LastIndexOf('\n') + 1;
+                _partialLine = history.Substring(end);
+                history = history.Substring(0, end);
 
                 // Create a new lastupdate record from each comma separated string and send the record back to the client
                 LastUpdate lastupdate;
@@ -320,7 +338,7 @@ namespace velroria.Historical.Client
                         if (!string.IsNullOrEmpty(line) && line.Trim().Length > 0)
                         {
                             // Check for error messages
-                            if (isBegin && line.Substring(0, 10).ToLower().Contains("error"))
+                            if (isBegin && line.Substring(0, Math.Min(10, line.Length)).ToLower().Contains("error"))
                             {
                                 // Trace error message if enabled
                                 if (Connection.TraceErrors)
@@ -356,9 +374,9 @@ namespace velroria.Historical.Client
                             // Check if a cancel has been requested
                             if (e.Cancel)
                             {
-                                // Cancel only sets the status; the loop goes on and still sends
-                                // the remaining lines of this chunk.
+                                // Cancel sets the status and sends no more records.
                                 SetStatus(Historical.Client.RequestStatus.Canceled);
+                                return;
                             }
                         }
                     }
@@ -375,6 +393,13 @@ namespace velroria.Historical.Client
             }
             else
             {
+                // A last line with no newline after it is parsed at the end of the response
+                if (_partialLine.Length > 0)
+                {
+                    byte[] rest = System.Text.Encoding.ASCII.GetBytes(_partialLine + "\n");
+                    _partialLine = string.Empty;
+                    ProcessAsyncResponse(rest, rest.Length);
+                }
 
                 // A null buffer marks the end of the response.
                 ProcessNewRecord(null);

@@ -29,7 +29,7 @@ namespace velroria.Historical.Client
         {
             get
             {
-                return Environment.GetEnvironmentVariable("VELRORIA_HISTORICAL_SERVER") ?? "http://ds01.marketdata.example";
+                return Environment.GetEnvironmentVariable("VELRORIA_HISTORICAL_SERVER") ?? "https://ds01.marketdata.example";
             }
         }
 

@@ -15,6 +15,8 @@ namespace BarChart
         public string sSymbol;
         public string sEnsign;
         public DateTime dt1970 = new DateTime(1970, 1, 1);
+        // Central time, whose daylight saving GetUTCTime follows on a machine in any zone
+        private static readonly TimeZoneInfo tzCentral = GetCentralTimeZone();
 
         public DateTime dtStartDateTime;
         public DateTime dtStopDateTime;
@@ -41,10 +43,10 @@ namespace BarChart
 
             int record_count = 0;
 
-            string URI = (Environment.GetEnvironmentVariable("PELLELIX_DATA_SERVER") ?? "http://datasrv.velroria.com") + "/isv/data.htx";
-            URI += "?username=" + sUsername;
-            URI += "&password=" + sPassword;
-            URI += "&symbol=" + sSymbol;
+            string URI = (Environment.GetEnvironmentVariable("PELLELIX_DATA_SERVER") ?? "https://datasrv.velroria.com") + "/isv/data.htx";
+            URI += "?username=" + Uri.EscapeDataString(sUsername);
+            URI += "&password=" + Uri.EscapeDataString(sPassword);
+            URI += "&symbol=" + Uri.EscapeDataString(sSymbol);
             URI += "&startdate=" + dtStartDateTime.ToString("MMddyy");
             URI += "&enddate=" + dtStopDateTime.ToString("MMddyy");
 
@@ -72,12 +74,15 @@ namespace BarChart
 
             try
             {
-                WebClient Client = new WebClient();
-                contents = Client.DownloadString(URI);
+                using (WebClient Client = new WebClient())
+                {
+                    contents = Client.DownloadString(URI);
+                }
             }
             catch
             {
-                return;
+                // A failed download still ends the chart, with no bars
+                contents = "";
             }
 
             contents += "\r\n";
@@ -106,11 +111,19 @@ namespace BarChart
                         sDate = sDateTime.Split('/');
                         if (sDate.Length >= 3)
                         {
-                            month = Convert.ToInt32(sDate[0]);      // normalize the stamp
-                            day = Convert.ToInt32(sDate[1]);        // to midnight UTC
-                            year = Convert.ToInt32(sDate[2]);
+                            DateTime dt;
+                            try
+                            {
+                                month = Convert.ToInt32(sDate[0]);      // normalize the stamp
+                                day = Convert.ToInt32(sDate[1]);        // to midnight UTC
+                                year = Convert.ToInt32(sDate[2]);
 
-                            DateTime dt = new DateTime(year,month,day,0,0,0,1);
+                                dt = new DateTime(year,month,day,0,0,0,1);
+                            }
+                            catch
+                            {
+                                continue;   // a line with a bad date is skipped, not the rest
+                            }
 
                             sDateTime = Convert.ToString(GetUTCTime(dt));
 
@@ -212,6 +225,7 @@ namespace BarChart
 
                     if (++record_count >= 2000)
                     {
+                        sBars += "Z=\r\n";
                         record_count = 0;
                         lock (data.SyncRoot)
                         {
@@ -220,15 +234,28 @@ namespace BarChart
                         }
                     }
                 }
-                
-                sBars += "z=\r\n";
-                lock (data.SyncRoot)
-                {
-                    data.Enqueue(sBars);
-                }
             }
             catch
             {
+            }
+
+            // A failed request still ends the chart, after the bars it has
+            sBars += "z=\r\n";
+            lock (data.SyncRoot)
+            {
+                data.Enqueue(sBars);
+            }
+        }
+
+        private static TimeZoneInfo GetCentralTimeZone()
+        {
+            try
+            {
+                return TimeZoneInfo.FindSystemTimeZoneById("Central Standard Time");
+            }
+            catch (TimeZoneNotFoundException)
+            {
+                return TimeZoneInfo.FindSystemTimeZoneById("America/Chicago");     // its IANA name, as Mono knows it
             }
         }
 
@@ -239,7 +266,7 @@ namespace BarChart
             try
             {
                 dt = dt.AddHours(6);
-                if (dt.IsDaylightSavingTime())
+                if (tzCentral.IsDaylightSavingTime(DateTime.SpecifyKind(dt, DateTimeKind.Utc)))
                 {
                     dt = dt.AddHours(-1);
                 }

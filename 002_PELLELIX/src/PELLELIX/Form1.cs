@@ -93,113 +93,120 @@ namespace PELLELIX
         void OnQTimer(object sender, EventArgs eArgs)
         {
             qtimer.Enabled = false;
-            String s = "";
-
-            lock (queue.SyncRoot)
+            try
             {
-                iQueueNow = queue.Count;
-                iQueueMax = MyMaxInt(iQueueNow, iQueueMax);
-                // Total adds the sampled queue length on every tick. If it wraps past int.MaxValue
-                // it restarts at 0.
-                iQueueTot += iQueueNow;
-                if (iQueueTot < 0) iQueueTot = 0;
+                String s = "";
 
-                try
+                lock (queue.SyncRoot)
                 {
-                    // "{0,3}" right-aligns to three characters. "{0:0,0}" groups thousands and
-                    // pads to two digits, so 12345 gives "12,345" and 5 gives "05".
-                    s = s + "Queue: " + string.Format("{0,3}", iQueueNow);
-                    s = s + "  Max: " + string.Format("{0:0,0}", iQueueMax);
-                    s = s + "  Total: " + string.Format("{0:0,0}", iQueueTot);
-                }
-                catch
-                {
-                    s = "ERROR";
-                    throw;
-                }
+                    iQueueNow = queue.Count;
+                    iQueueMax = MyMaxInt(iQueueNow, iQueueMax);
+                    // Total adds the sampled queue length on every tick. If it wraps past int.MaxValue
+                    // it restarts at 0.
+                    iQueueTot += iQueueNow;
+                    if (iQueueTot < 0) iQueueTot = 0;
 
-                String r = "";
-                String test = "";
-                SyviRel.Symbol _symbol;
-                // All pending updates are joined into one string and sent once per tick, not once
-                // per quote.
-                while (queue.Count != 0)
-                {
-                    _symbol = (SyviRel.Symbol)queue.Dequeue();
-                    // An update for the symbol typed in the test box is also logged when Test It
-                    // is checked.
-                    if (_symbol.sSymbol == edtSymbol.Text)
+                    try
                     {
-                        test = symbols.Update(_symbol);
-                        if (cbTestIt.Checked) LogIt(test);
-                        r = r + test;
+                        // "{0,3}" right-aligns to three characters. "{0:0,0}" groups thousands and
+                        // pads to two digits, so 12345 gives "12,345" and 5 gives "05".
+                        s = s + "Queue: " + string.Format("{0,3}", iQueueNow);
+                        s = s + "  Max: " + string.Format("{0:0,0}", iQueueMax);
+                        s = s + "  Total: " + string.Format("{0:0,0}", iQueueTot);
                     }
-                    else
+                    catch
                     {
-                        r = r + symbols.Update(_symbol);
+                        s = "ERROR";
+                        throw;
                     }
-                }
-                if (r.Length > 0) SendIt(r);
-            }
 
-            lock (log.SyncRoot)
-            {
-                String sl;
-                String[] sa;
-                while (log.Count != 0)
-                {
-                    sl = (String)log.Dequeue();
-                    // Entries are expected as "symbol:price".
-                    sa = sl.Split(':');
-                    if (edtSymbol.Text == sa[0])
+                    String r = "";
+                    String test = "";
+                    SyviRel.Symbol _symbol;
+                    // All pending updates are joined into one string and sent once per tick, not once
+                    // per quote.
+                    while (queue.Count != 0)
                     {
-                        edtSymbol.Text = sa[0];
-                        edtPrice.Text = sa[1];
+                        _symbol = (SyviRel.Symbol)queue.Dequeue();
+                        // An update for the symbol typed in the test box is also logged when Test It
+                        // is checked.
+                        if (_symbol.sSymbol == edtSymbol.Text)
+                        {
+                            test = symbols.Update(_symbol);
+                            if (cbTestIt.Checked) LogIt(test);
+                            r = r + test;
+                        }
+                        else
+                        {
+                            r = r + symbols.Update(_symbol);
+                        }
                     }
-                    if(cbShowData.Checked) LogIt(sl);
+                    if (r.Length > 0) SendIt(r);
                 }
-            }
 
-            lock (instructions.SyncRoot)
-            {
-                String sl;
-                while (instructions.Count != 0)
+                lock (log.SyncRoot)
                 {
-                    sl = (String)instructions.Dequeue();
-                    OnInstruction(sl);
-                }
-            }
-
-            lock (data.SyncRoot)
-            {
-                while (data.Count != 0)
-                {
-                    // The count includes the item about to be dequeued.
-                    LogIt("Sending Chart Data: " + (int)data.Count);
-                    String sl = (String)data.Dequeue();
-                    if (sl.Length > 0)
+                    String sl;
+                    String[] sa;
+                    while (log.Count != 0)
                     {
-                        if(cbShowRefresh.Checked) LogIt(sl);
-                        SendIt(sl);
+                        sl = (String)log.Dequeue();
+                        // Entries are expected as "symbol:price".
+                        sa = sl.Split(':');
+                        if (edtSymbol.Text == sa[0])
+                        {
+                            edtSymbol.Text = sa[0];
+                            edtPrice.Text = sa[1];
+                        }
+                        if(cbShowData.Checked) LogIt(sl);
                     }
                 }
-            }
 
-            lock (pulse.SyncRoot)
-            {
-                String sl;
-                while (pulse.Count != 0)
+                lock (instructions.SyncRoot)
                 {
-                    sl = (String)pulse.Dequeue();
-                    if (sl.Length > 0)
+                    String sl;
+                    while (instructions.Count != 0)
                     {
-                        edtPulse.Text = sl;
+                        sl = (String)instructions.Dequeue();
+                        OnInstruction(sl);
                     }
                 }
-            }
 
-            edtQueue.Text = s;
-            qtimer.Enabled = true;
+                lock (data.SyncRoot)
+                {
+                    while (data.Count != 0)
+                    {
+                        // The count includes the item about to be dequeued.
+                        LogIt("Sending Chart Data: " + (int)data.Count);
+                        String sl = (String)data.Dequeue();
+                        if (sl.Length > 0)
+                        {
+                            if(cbShowRefresh.Checked) LogIt(sl);
+                            SendIt(sl);
+                        }
+                    }
+                }
+
+                lock (pulse.SyncRoot)
+                {
+                    String sl;
+                    while (pulse.Count != 0)
+                    {
+                        sl = (String)pulse.Dequeue();
+                        if (sl.Length > 0)
+                        {
+                            edtPulse.Text = sl;
+                        }
+                    }
+                }
+
+                edtQueue.Text = s;
+            }
+            finally
+            {
+                // A tick that throws, e.g. on a short instruction, still leaves the queues running
+                qtimer.Enabled = true;
+            }
 
         }
 
@@ -298,15 +305,16 @@ namespace PELLELIX
         /// </summary>
         private void GetChart(object obj)
         {
-            if (IsValidUser())
+            // The controls are read, and IsValidUser logs, on the UI thread
+            if ((bool)Invoke(new Func<bool>(IsValidUser)))
             {
                 String s = (String)obj;
                 String[] ts;
                 ts = s.Split(',');
 
                 BarChart.RequestChart rc = new BarChart.RequestChart();
-                rc.sUsername = edtUsername.Text;
-                rc.sPassword = edtPassword.Text;
+                rc.sUsername = (String)Invoke(new Func<String>(() => edtUsername.Text));
+                rc.sPassword = (String)Invoke(new Func<String>(() => edtPassword.Text));
                 rc.sSymbol = ts[0];
                 rc.sInterval = ts[1];
                 rc.dtStartDateTime = GetCentralDateTimeFromUTCString(ts[2]);
@@ -554,7 +562,7 @@ namespace PELLELIX
 
         void _client_NewMessage(object sender, velroria.Client.NewMessageEventArgs e)
         {
-            LogIt(e.Message.ToString());
+            BeginInvoke(new Action<String>(LogIt), e.Message.ToString());
         }
 
         #endregion
