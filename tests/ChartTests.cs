@@ -51,26 +51,6 @@ namespace PELLELIX.Tests
             return server;
         }
 
-        /// <summary>
-        /// Answers the one request with the body, for lines that the stand-in doesn't write.
-        /// </summary>
-        private static HttpListener Answer(string body)
-        {
-            int port = FreePort();
-            HttpListener server = new HttpListener();
-            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            server.Start();
-            server.BeginGetContext(result =>
-            {
-                HttpListenerResponse response = server.EndGetContext(result).Response;
-                byte[] bytes = Encoding.ASCII.GetBytes(body);
-                response.OutputStream.Write(bytes, 0, bytes.Length);
-                response.Close();
-            }, null);
-            Point("http://127.0.0.1:" + port);
-            return server;
-        }
-
         private static void Point(string server)
         {
             Environment.SetEnvironmentVariable("PELLELIX_DATA_SERVER", server);
@@ -135,7 +115,19 @@ namespace PELLELIX.Tests
         [Fact]
         public void HistoryLineWithABadDateIsSkippedNotTheLinesAfterIt()
         {
-            HttpListener server = Answer("IBM,01/05/2026,1,2,0.5,1.5,10\r\nIBM,00/00/0000,0,0,0,0,0\r\nIBM,01/06/2026,2,3,1,2,20\r\n");
+            // The stand-in writes no such line, so this server answers the one request with it.
+            int port = FreePort();
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            server.BeginGetContext(result =>
+            {
+                HttpListenerResponse response = server.EndGetContext(result).Response;
+                byte[] bytes = Encoding.ASCII.GetBytes("IBM,01/05/2026,1,2,0.5,1.5,10\r\nIBM,00/00/0000,0,0,0,0,0\r\nIBM,01/06/2026,2,3,1,2,20\r\n");
+                response.OutputStream.Write(bytes, 0, bytes.Length);
+                response.Close();
+            }, null);
+            Point("http://127.0.0.1:" + port);
             try
             {
                 Assert.Equal("R=QQIBM,D\r\n" +
