@@ -14,19 +14,19 @@ namespace PELLELIX
     [STAThread]
     static void Main()
     {
-      bool bFirstNix;
+      bool bFirstInstance;
       string appName;
       System.Threading.Mutex mtxSingleInstance;
       // The name comes from the executable path, so a copy renamed away from PELLELIX.EXE locks on
       // "TDS" and can run beside PELLELIX.
-      string ex = Application.ExecutablePath.ToUpper();
-      if(ex.IndexOf("PELLELIX.EXE") > 0)
+      string exePath = Application.ExecutablePath.ToUpper();
+      if(exePath.IndexOf("PELLELIX.EXE") > 0)
         appName = "PELLELIX";
       else
         appName = "TDS";
 
-      mtxSingleInstance = new System.Threading.Mutex(true, appName, out bFirstNix);
-      if (!bFirstNix)
+      mtxSingleInstance = new System.Threading.Mutex(true, appName, out bFirstInstance);
+      if (!bFirstInstance)
       {
         MessageBox.Show("Another instance of " + appName + " is already running.");
         return;
