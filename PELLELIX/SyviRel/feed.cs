@@ -35,9 +35,8 @@ namespace SyviRel
       {
         // One hour is added before converting, so the value is not plain UTC seconds.
         dt = dt.AddHours(1);
-        // Ticks are 100 ns, so dividing by 10,000,000 gives seconds; for example, 1970-01-02 00:00
-        // becomes 86400 plus the 3600 added above.
-        tt = (dt.Ticks - dt1970.Ticks) / 10000000;
+        // For example, 1970-01-02 00:00 becomes 86400 plus the 3600 added above.
+        tt = (dt.Ticks - dt1970.Ticks) / TimeSpan.TicksPerSecond;
       }
       catch
       {
@@ -158,8 +157,6 @@ namespace SyviRel
       this.uiVolume = 0;
       this.iUpdates = 0;
       this.oFeedTime = new FeedTime();
-      this.uiPrevVol = 0;
-      this.uiVolume = 0;
     }
 
     public void SetIndexFlag()
@@ -311,16 +308,16 @@ namespace SyviRel
     {
       // Text that cannot be parsed yields 0, so callers' "> 0" checks treat it like a missing
       // value.
-      double iValue = 0;
+      double dValue = 0;
       try
       {
-        iValue = Convert.ToDouble(sValue);
+        dValue = Convert.ToDouble(sValue);
       }
       catch
       {
       }
 
-      return iValue;
+      return dValue;
     }
     public string SetOpenInterest(string sOpenInt)
     {
@@ -981,7 +978,7 @@ namespace SyviRel
           }
           break;
         case '3':
-          // These branches switch on ss.cSubRecord, which line 853 has already copied from s.
+          // These branches switch on ss.cSubRecord, which Update has already copied from s above.
           switch (ss.cSubRecord)
           {
 
@@ -1026,8 +1023,8 @@ namespace SyviRel
               bUpdate = true;
               try
               {
-                double iVolume;
-                double iPriorVolume;
+                double dVolume;
+                double dPriorVolume;
                 if (s.sVolume == "")
                 {
                   s.sVolume = "0";
@@ -1037,11 +1034,11 @@ namespace SyviRel
                   ss.sVolume = "0";
                 }
 
-                iVolume = Convert.ToDouble(s.sVolume);
-                iPriorVolume = Convert.ToDouble(ss.sVolume);
+                dVolume = Convert.ToDouble(s.sVolume);
+                dPriorVolume = Convert.ToDouble(ss.sVolume);
                 // Notifies only when volume rises and both values are positive, so the first
                 // volume seen never notifies.
-                bNotify = (iVolume > iPriorVolume) && (iVolume > 0) && (iPriorVolume > 0);
+                bNotify = (dVolume > dPriorVolume) && (dVolume > 0) && (dPriorVolume > 0);
                 if (s.bIsStock == false && bNotify != false)
                 {
                   sText += s.oFeedTime.SetTime(s);
