@@ -177,7 +177,7 @@ namespace PELLELIX
                     while (data.Count != 0)
                     {
                         // The count includes the item about to be dequeued.
-                        LogIt("Sending Chart Data: " + (int)data.Count);
+                        LogIt("Sending Chart Data: " + data.Count);
                         String sl = (String)data.Dequeue();
                         if (sl.Length > 0)
                         {
@@ -346,8 +346,7 @@ namespace PELLELIX
         private void SubscribeSymbols()
         {
             // Ensign symbols are different from VelroRia symbols
-            String sList = symbols.GetSymbolList();
-            _client.Symbols = sList;
+            _client.Symbols = symbols.GetSymbolList();
         }
 
         /// <summary>
@@ -471,7 +470,6 @@ namespace PELLELIX
             String[] sa;
             sa = sEnsignList.Split(',');
             String sSymbol;
-            String sl;
             foreach (String s in sa)
             {
                 sSymbol = s.ToUpper().Trim();
@@ -481,8 +479,7 @@ namespace PELLELIX
                     symbols.Add(sSymbol, sName);
                 }
             }
-            sl = symbols.GetSymbolList();
-            _client.Symbols = sl;
+            _client.Symbols = symbols.GetSymbolList();
         }
 
         private void AddSymbol(String sEnsign)
@@ -499,8 +496,7 @@ namespace PELLELIX
                     lbEnsign.Items.Add(sEnsign);
                 }
                 // Always and only resubscribe to all of them.
-                String sl;
-                sl = symbols.GetSymbolList(); _client.Symbols = sl;
+                _client.Symbols = symbols.GetSymbolList();
             }
         }
 
