@@ -74,9 +74,9 @@ namespace BarChart
 
             try
             {
-                using (WebClient Client = new WebClient())
+                using (WebClient client = new WebClient())
                 {
-                    contents = Client.DownloadString(URI);
+                    contents = client.DownloadString(URI);
                 }
             }
             catch
@@ -180,7 +180,7 @@ namespace BarChart
 
                 case "1":
                     request = new MinuteRequest();
-                    ((MinuteRequest)request).Interval = (short)1;
+                    ((MinuteRequest)request).Interval = 1;
                     break;
 
                 default:
@@ -194,7 +194,7 @@ namespace BarChart
                 request.Username = sUsername;
                 request.Password = sPassword;
                 request.Symbol = sSymbol;
-                request.Timeout = (ushort)30; /* 30 second timeout for non-responsive API server */
+                request.Timeout = 30; /* 30 second timeout for non-responsive API server */
                 request.Start = dtStartDateTime;
                 request.End = dtStopDateTime;
                 request.DownloadFormat = DownloadFormat.JSON;     /* JSON object download */
@@ -270,8 +270,7 @@ namespace BarChart
                 {
                     dt = dt.AddHours(-1);
                 }
-                TimeSpan ts = new TimeSpan(dt.Ticks - dt1970.Ticks);
-                l = ts.Ticks / 10000000;
+                l = (dt.Ticks - dt1970.Ticks) / TimeSpan.TicksPerSecond;
             }
             catch
             {
