@@ -220,10 +220,10 @@ namespace velroria.Historical.Client
             record._symbol = parts[0];
             // DateTime.Parse follows the current thread culture; GetResponse switches that culture
             // to en-US while parsing, but lines parsed elsewhere use whatever culture is active.
-            record._timestamp = DateTime.Parse(parts[1] + "");
+            record._timestamp = DateTime.Parse(parts[1]);
             // The day must fit in a byte, from 0 to 255; a larger or non-numeric value throws, and
             // the constructor turns that into its generic exception.
-            record._day = byte.Parse(parts[2] + "");
+            record._day = byte.Parse(parts[2]);
         }
 
         /// <summary>

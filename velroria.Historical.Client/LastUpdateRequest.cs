@@ -319,19 +319,19 @@ namespace velroria.Historical.Client
                 bool adjustTimestamps = AdjustTimestamps, isBegin = true;
 
                 // Create string from buffer, after the line that the last chunk began
-                string history = _partialLine + System.Text.Encoding.ASCII.GetString(buf, 0, size);
+                string text = _partialLine + System.Text.Encoding.ASCII.GetString(buf, 0, size);
 
                 // A line is parsed once its newline has come; the text after the last one waits for the next chunk
-                int end = history.LastIndexOf('\n') + 1;
-                _partialLine = history.Substring(end);
-                history = history.Substring(0, end);
+                int end = text.LastIndexOf('\n') + 1;
+                _partialLine = text.Substring(end);
+                text = text.Substring(0, end);
 
                 // Create a new lastupdate record from each comma separated string and send the record back to the client
                 LastUpdate lastupdate;
                 List<IRecord> records;
                 NewRecordEventArgs e;
 
-                foreach (string line in history.Split(new char[] { '\n' }))
+                foreach (string line in text.Split(new char[] { '\n' }))
                 {
                     try
                     {
